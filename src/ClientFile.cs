@@ -128,7 +128,7 @@ namespace Utility
                 byte[] buffer2 = Encoding.UTF8.GetBytes(loginBody);
                 byte[] sParam = gzCompress.Compress(buffer2);
                 string compressedText = Encoding.UTF8.GetString(sParam);
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://api.nseindia.com/inspectionapi/login");
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["LoginUrl"]);
                 request.Method = "POST";
                 request.ContentType = "application/json";
                 request.Accept = "*/*";
