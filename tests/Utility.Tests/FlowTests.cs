@@ -2,6 +2,7 @@ namespace Utility.Tests
 {
     using Newtonsoft.Json.Linq;
     using System;
+    using System.Data;
     using System.IO;
     using System.IO.Compression;
     using System.Linq;
@@ -29,7 +30,7 @@ namespace Utility.Tests
 
                 Run(form, "Holding", file);
 
-                Assert.Equal(new[] { "RECID", "7", "8" }, FormDriver.Query("select RECID from HOLDING_APIRECORD").Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()));
+                Assert.Equal(new[] { "RECID", "7", "8" }, FormDriver.Query("select RECID from HOLDING_APIRECORD").Rows.Cast<DataRow>().Select(r => r[0].ToString()));
                 Assert.Empty(FormDriver.Query("select * from HOLDING_APIRECORD_REPORT where trunc(ENTRYDATE) = trunc(sysdate)").Rows);
                 Assert.NotEmpty(FormDriver.Query("select * from HOLDING_APIRECORD_REPORT where trunc(ENTRYDATE) != trunc(sysdate)").Rows);
             }
