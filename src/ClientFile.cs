@@ -47,6 +47,7 @@ namespace Utility
             {
                 MessageBox.Show("Database Not Running");
                 Application.Exit();
+                return;
             }
             this.InitializeComponent();
             this.CreateTable();
@@ -77,6 +78,7 @@ namespace Utility
             // also use TLS 1.2 only. .NET Framework 4.5.2 does not enable TLS 1.2 by default.
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             string token = "";
+            HttpWebResponse response = null;
             string sUserName = string.Empty;
             string sLoginId = string.Empty;
             string sMemberCode = string.Empty;
@@ -96,6 +98,7 @@ namespace Utility
                     sPassword = strArray[3].ToString();
                 }
             }
+            reader.Close();
             try
             {
                 byte[] bytes = Encoding.UTF8.GetBytes(sLoginId);
@@ -142,7 +145,7 @@ namespace Utility
                     requestStream.Write(sParam, 0, sParam.Length);
                     requestStream.Close();
                 }
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                response = (HttpWebResponse)request.GetResponse();
                 Stream stream = response.GetResponseStream();
                 Stream rawStream = stream;
                 // The response is read as gzip whatever its headers say; Encoding.Default is the
@@ -164,6 +167,13 @@ namespace Utility
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                if (response != null)
+                {
+                    response.Close();
+                }
             }
             return token;
         }
@@ -237,6 +247,7 @@ namespace Utility
                     sPassword = strArray[3].ToString();
                 }
             }
+            reader.Close();
             DayOfWeek saturday = DayOfWeek.Saturday;
             int dayOffset = saturday - DateTime.Now.DayOfWeek;
             DateTime lastSaturday = DateTime.Now.AddDays((double)(-7 + dayOffset));
@@ -480,8 +491,6 @@ namespace Utility
             // HOLDING_APIRECORD is empty, memberPan and holdingData are unset and concatenate as
             // empty text.
             object sRequestString = "{ \"memberPan\": \"" + record.memberPan + "\", \"filePeriodDate\": \"" + record.weekDay + "\", \"date\": \"" + record.weekDay + "\",\"holdingData\": " + record.holdingData + "}";
-            // Removes every backslash, including escapes JsonConvert wrote inside field values.
-            sRequestString = sRequestString.ToString().Replace(@"\", "");
 
             string path = "Holding";
             bool flag = Directory.Exists(path);
@@ -595,11 +604,11 @@ namespace Utility
                 formatString = rowsJson.Replace("Day1", dd.DayN1).Replace("Bank_Account_Type", "Bank Account Type").Replace("Bank_Account_No", "Bank Account No");
             }
             cc.BankBalanceData = "[" + formatString + "]";
-            // BankBalanceData is a string, so JsonConvert quotes it and escapes its inner quotes.
-            // Dropping every backslash and the quotes around brackets and braces turns it back
-            // into a raw array: {"BankBalanceData":"[{\"IFSC\":\"X\"}]"} becomes
-            // {"BankBalanceData":[{"IFSC":"X"}]}. A backslash inside a value is removed as well.
-            bankBalanceJson = JsonConvert.SerializeObject(cc).Replace(@"\", "").Replace("\"{", "{").Replace("}\"", "}").Replace("\"[", "[").Replace("]\"", "]");
+            // BankBalanceData is a string, so JsonConvert quotes it and escapes its inner quotes
+            // and backslashes. Undoing those escapes and dropping the quotes around brackets and
+            // braces turns it back into a raw array: {"BankBalanceData":"[{\"IFSC\":\"X\"}]"}
+            // becomes {"BankBalanceData":[{"IFSC":"X"}]}; escapes inside values stay.
+            bankBalanceJson = JsonConvert.SerializeObject(cc).Replace("\\\"", "\"").Replace(@"\\", @"\").Replace("\"{", "{").Replace("}\"", "}").Replace("\"[", "[").Replace("]\"", "]");
             string path = "Bank";
             string filePrefix = "";
 

@@ -12,7 +12,9 @@ namespace Oracle.ManagedDataAccess.Client
 
         public OracleConnection(string connectionString)
         {
-            Inner = new MySqlConnection(connectionString);
+            // The server runs with NO_BACKSLASH_ESCAPES, as Oracle takes a backslash as itself, so
+            // parameter values keep their backslashes unescaped too.
+            Inner = new MySqlConnection(new MySqlConnectionStringBuilder(connectionString) { NoBackslashEscapes = true }.ConnectionString);
         }
 
         public override string ConnectionString
