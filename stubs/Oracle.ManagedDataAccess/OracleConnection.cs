@@ -8,19 +8,19 @@ namespace Oracle.ManagedDataAccess.Client
 
     public sealed class OracleConnection : DbConnection
     {
-        internal readonly MySqlConnection Inner;
+        internal readonly MySqlConnection Inner = new MySqlConnection();
 
         public OracleConnection(string connectionString)
         {
-            // The server runs with NO_BACKSLASH_ESCAPES, as Oracle takes a backslash as itself, so
-            // parameter values keep their backslashes unescaped too.
-            Inner = new MySqlConnection(new MySqlConnectionStringBuilder(connectionString) { NoBackslashEscapes = true }.ConnectionString);
+            ConnectionString = connectionString;
         }
 
         public override string ConnectionString
         {
             get { return Inner.ConnectionString; }
-            set { Inner.ConnectionString = value; }
+            // The server runs with NO_BACKSLASH_ESCAPES, as Oracle takes a backslash as itself, so
+            // parameter values keep their backslashes unescaped too.
+            set { Inner.ConnectionString = new MySqlConnectionStringBuilder(value) { NoBackslashEscapes = true }.ConnectionString; }
         }
 
         public override string Database => Inner.Database;
