@@ -57,14 +57,12 @@ namespace Utility
         {
             OpenFileDialog dialog = new OpenFileDialog();
             dialog.ShowDialog();
-            string fileName = dialog.FileName;
-            this.txtFilePath.Text = fileName;
+            this.txtFilePath.Text = dialog.FileName;
         }
 
         private void btnGetToken_Click(object sender, EventArgs e)
         {
-            string token = this.getToken();
-            this.txtToken.Text = token;
+            this.txtToken.Text = this.getToken();
         }
 
         /// <summary>
@@ -92,10 +90,10 @@ namespace Utility
                 strArray = input.Split(new char[] { '|' });
                 if (strArray.Length > 3)
                 {
-                    sUserName = strArray[0].ToString();
-                    sLoginId = strArray[2].ToString();
-                    sMemberCode = strArray[1].ToString();
-                    sPassword = strArray[3].ToString();
+                    sUserName = strArray[0];
+                    sLoginId = strArray[2];
+                    sMemberCode = strArray[1];
+                    sPassword = strArray[3];
                 }
             }
             reader.Close();
@@ -147,7 +145,6 @@ namespace Utility
                 }
                 response = (HttpWebResponse)request.GetResponse();
                 Stream stream = response.GetResponseStream();
-                Stream rawStream = stream;
                 // The response is read as gzip whatever its headers say; Encoding.Default is the
                 // machine's ANSI code page.
                 stream = new Ionic.Zlib.GZipStream(stream, CompressionMode.Decompress);
@@ -157,7 +154,7 @@ namespace Utility
                 // object throws.
                 string responseText = responseReader.ReadToEnd().Replace("[", "").Replace("]", "");
                 Dictionary<string, string> dictionary = JsonConvert.DeserializeObject<Dictionary<string, string>>(responseText);
-                token = dictionary["token"].ToString();
+                token = dictionary["token"];
                 if (token == "")
                 {
                     string errorCode = dictionary["errorCode"];
@@ -198,8 +195,7 @@ namespace Utility
             }
             // If the exchange or API type matched nothing, path is empty and
             // Directory.CreateDirectory throws ArgumentException.
-            bool flag = Directory.Exists(path);
-            if (!flag)
+            if (!Directory.Exists(path))
             {
                 Directory.CreateDirectory(path);
             }
@@ -208,19 +204,17 @@ namespace Utility
             this.clearFolder(path);
             string fileName = this.txtFilePath.Text;
             FileInfo info = new FileInfo(fileName);
-            string name = info.Name.ToString();
+            string name = info.Name;
             File.Delete(path + @"\" + name);
             File.Copy(fileName, path + @"\" + name);
 
             // Cash & Cash Equivalent files are only copied, with no loader call.
             if (this.cmbAPiTyp.Text == "Eod Balance")
             {
-                string strFileName = txtFilePath.Text;
-                Loader.FileBankNewLoading(strFileName);
+                Loader.FileBankNewLoading(fileName);
             }
             if (this.cmbAPiTyp.Text == "Holding")
             {
-                string holdingFile = this.txtFilePath.Text;
                 Loader.FileLoading(fileName);
             }
             MessageBox.Show(this.cmbAPiTyp.Text + " File Uploaded");
@@ -241,16 +235,15 @@ namespace Utility
                 strArray = input.Split(new char[] { '|' });
                 if (strArray.Length > 3)
                 {
-                    sUserName = strArray[0].ToString();
-                    sLoginId = strArray[2].ToString();
-                    sMemberCode = strArray[1].ToString();
-                    sPassword = strArray[3].ToString();
+                    sUserName = strArray[0];
+                    sLoginId = strArray[2];
+                    sMemberCode = strArray[1];
+                    sPassword = strArray[3];
                 }
             }
             reader.Close();
-            DayOfWeek saturday = DayOfWeek.Saturday;
-            int dayOffset = saturday - DateTime.Now.DayOfWeek;
-            DateTime lastSaturday = DateTime.Now.AddDays((double)(-7 + dayOffset));
+            int dayOffset = DayOfWeek.Saturday - DateTime.Now.DayOfWeek;
+            DateTime lastSaturday = DateTime.Now.AddDays(-7 + dayOffset);
             string path = "";
             if (this.cmbExch.Text == "NSE")
             {
@@ -334,8 +327,7 @@ namespace Utility
         /// </summary>
         public void CreateTable()
         {
-            IDbCommand command =  null;
-            command = GlobalFunctions.CreateCommand();
+            IDbCommand command = GlobalFunctions.CreateCommand();
             command.CommandText = " SELECT * FROM dba_tables where table_name='EODBALANCE_UPLOADNEW' ";
             DataTable dataTable =  GlobalFunctions.GetDataTable(command);
             if (dataTable.Rows.Count == 0)
@@ -422,7 +414,7 @@ namespace Utility
             IDbCommand oCommand = null;
             string fileName = this.txtFilePath.Text;
             FileInfo info = new FileInfo(fileName);
-            string name = info.Name.ToString();
+            string name = info.Name;
             string[] strArray = name.Split(new char[] { '_' });
             string dateToken = strArray[2];
 
@@ -453,7 +445,6 @@ namespace Utility
                 // order is whatever Oracle returns, as the query has no ORDER BY.
                 foreach (DataRow row in holding.Rows)
                 {
-                    int previous;
                     if (rowNumber != 1)
                     {
                         weekDay = row["WDATE"].ToString();
@@ -477,11 +468,9 @@ namespace Utility
                         {
                             separator = ",";
                         }
-                        previous = recordId;
-                        recordId = previous + 1;
+                        recordId++;
                     }
-                    previous = rowNumber;
-                    rowNumber = previous + 1;
+                    rowNumber++;
                 }
                 // A space is added after every ':' and ',' and inside every brace, values
                 // included: {"a":"1,2"} becomes { "a": "1, 2" }.
@@ -490,18 +479,17 @@ namespace Utility
             // Both filePeriodDate and date take the date from the file name. When
             // HOLDING_APIRECORD is empty, memberPan and holdingData are unset and concatenate as
             // empty text.
-            object sRequestString = "{ \"memberPan\": \"" + record.memberPan + "\", \"filePeriodDate\": \"" + record.weekDay + "\", \"date\": \"" + record.weekDay + "\",\"holdingData\": " + record.holdingData + "}";
+            string sRequestString = "{ \"memberPan\": \"" + record.memberPan + "\", \"filePeriodDate\": \"" + record.weekDay + "\", \"date\": \"" + record.weekDay + "\",\"holdingData\": " + record.holdingData + "}";
 
             string path = "Holding";
-            bool flag = Directory.Exists(path);
-            if (!flag)
+            if (!Directory.Exists(path))
             {
                 Directory.CreateDirectory(path);
             }
             // Example: PAN "P" and date part "12345678" give "P_HS_12345678_01.txt.gz"; an
             // existing file of that name is overwritten.
             string outName = record.memberPan + "_HS_" + dateToken + "_01.txt";
-            byte[] bytes = Encoding.UTF8.GetBytes(sRequestString.ToString());
+            byte[] bytes = Encoding.UTF8.GetBytes(sRequestString);
             byte[] sParam = gzCompress.Compress(bytes);
             string compressedText = Encoding.UTF8.GetString(sParam);
 
@@ -516,7 +504,7 @@ namespace Utility
             string path = "CASH";
             string fileName = this.txtFilePath.Text;
             FileInfo info = new FileInfo(fileName);
-            string name = info.Name.ToString();
+            string name = info.Name;
             string outFileName = name + ".gz";
             File.Delete(path + "\\" + outFileName);
             // Reads the copy Upload placed in CASH, so Upload must run first with the same file or
@@ -537,7 +525,7 @@ namespace Utility
                 {
                     using (GZipStream Compress = new GZipStream(outFile, CompressionMode.Compress))
                     {
-                        byte[] buffer = new byte[0x400];
+                        byte[] buffer = new byte[1024];
                         int num = inFile.Read(buffer, 0, buffer.Length);
                         while (num > 0)
                         {
@@ -595,8 +583,7 @@ namespace Utility
                     {
                         rowsJson = rowsJson + "," + JsonConvert.SerializeObject(ob);
                     }
-                    int previous = rowCount;
-                    rowCount = previous + 1;
+                    rowCount++;
                 }
                 // Keys are renamed by text replacement over the whole string, so "Day1" is
                 // replaced wherever it appears, values included. The day key becomes the DAY1 text
@@ -614,15 +601,14 @@ namespace Utility
 
             string fileName = this.txtFilePath.Text;
             FileInfo info = new FileInfo(fileName);
-            string shortName = info.Name.ToString();
+            string shortName = info.Name;
             string[] strArray2 = shortName.Split(new char[] { '_' });
             // The prefix is the input file name up to the first underscore; with no underscore it
             // is the whole name, extension included.
             filePrefix = strArray2[0];
             System.Net.ServicePointManager.Expect100Continue = true;
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
-            bool flag = Directory.Exists(path);
-            if (!flag)
+            if (!Directory.Exists(path))
             {
                 Directory.CreateDirectory(path);
             }
