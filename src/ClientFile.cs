@@ -81,19 +81,19 @@ namespace Utility
             string sLoginId = string.Empty;
             string sMemberCode = string.Empty;
             string sPassword = string.Empty;
-            string[] strArray = null;
+            string[] fields = null;
             string input = string.Empty;
             StreamReader reader = new StreamReader("ApiUser.ini");
             while (!reader.EndOfStream)
             {
                 input = reader.ReadLine();
-                strArray = input.Split(new char[] { '|' });
-                if (strArray.Length > 3)
+                fields = input.Split(new char[] { '|' });
+                if (fields.Length > 3)
                 {
-                    sUserName = strArray[0];
-                    sLoginId = strArray[2];
-                    sMemberCode = strArray[1];
-                    sPassword = strArray[3];
+                    sUserName = fields[0];
+                    sLoginId = fields[2];
+                    sMemberCode = fields[1];
+                    sPassword = fields[3];
                 }
             }
             reader.Close();
@@ -126,8 +126,8 @@ namespace Utility
                 {
                     loginBody = "{\"memberCode\":\"<MEMBER_CODE_ECHO>\",\"loginId\":\"api_user_echo\",\"password\":\"<PASSWORD_ECHO>\"}";
                 }
-                byte[] buffer2 = Encoding.UTF8.GetBytes(loginBody);
-                byte[] sParam = gzCompress.Compress(buffer2);
+                byte[] loginBytes = Encoding.UTF8.GetBytes(loginBody);
+                byte[] sParam = gzCompress.Compress(loginBytes);
                 string compressedText = Encoding.UTF8.GetString(sParam);
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(System.Configuration.ConfigurationManager.AppSettings["LoginUrl"]);
                 request.Method = "POST";
@@ -226,19 +226,19 @@ namespace Utility
             string sMemberCode = string.Empty;
             string sLoginId = string.Empty;
             string sPassword = string.Empty;
-            string[] strArray = null;
+            string[] fields = null;
             string input = string.Empty;
             StreamReader reader = new StreamReader("ApiUser.ini");
             while (!reader.EndOfStream)
             {
                 input = reader.ReadLine();
-                strArray = input.Split(new char[] { '|' });
-                if (strArray.Length > 3)
+                fields = input.Split(new char[] { '|' });
+                if (fields.Length > 3)
                 {
-                    sUserName = strArray[0];
-                    sLoginId = strArray[2];
-                    sMemberCode = strArray[1];
-                    sPassword = strArray[3];
+                    sUserName = fields[0];
+                    sLoginId = fields[2];
+                    sMemberCode = fields[1];
+                    sPassword = fields[3];
                 }
             }
             reader.Close();
@@ -415,8 +415,8 @@ namespace Utility
             string fileName = this.txtFilePath.Text;
             FileInfo info = new FileInfo(fileName);
             string name = info.Name;
-            string[] strArray = name.Split(new char[] { '_' });
-            string dateToken = strArray[2];
+            string[] nameParts = name.Split(new char[] { '_' });
+            string dateToken = nameParts[2];
 
             // The third underscore-separated part of the file name must start with eight
             // characters: "12345678" becomes "12-34-5678". Fewer than three parts, or a shorter
@@ -526,11 +526,11 @@ namespace Utility
                     using (GZipStream Compress = new GZipStream(outFile, CompressionMode.Compress))
                     {
                         byte[] buffer = new byte[1024];
-                        int num = inFile.Read(buffer, 0, buffer.Length);
-                        while (num > 0)
+                        int bytesRead = inFile.Read(buffer, 0, buffer.Length);
+                        while (bytesRead > 0)
                         {
-                            Compress.Write(buffer, 0, num);
-                            num = inFile.Read(buffer, 0, buffer.Length);
+                            Compress.Write(buffer, 0, bytesRead);
+                            bytesRead = inFile.Read(buffer, 0, buffer.Length);
                         }
                         // Closing the GZipStream writes the gzip trailer, so the output is
                         // complete only after this.
@@ -547,9 +547,9 @@ namespace Utility
             string daysArgs = "";
             string rowsJson = "";
             IDbCommand oCommand = null;
-            BankEod ob = new BankEod();
-            BankEodD dd = new BankEodD();
-            BankData cc = new BankData();
+            BankEod account = new BankEod();
+            BankEodD day = new BankEodD();
+            BankData bankData = new BankData();
             oCommand = GlobalFunctions.CreateCommand();
 
             // The row whose IFSC column holds the literal text IFSC is read only for its DAY1
@@ -560,7 +560,7 @@ namespace Utility
             if (eOD.Rows.Count != 0)
             {
                 int rowCount = 0;
-                dd.DayN1 = eOD.Rows[0]["DAY1"].ToString();
+                day.DayN1 = eOD.Rows[0]["DAY1"].ToString();
                 daysArgs = eOD.Rows[0]["DAY1"].ToString();
                 oCommand = null;
                 oCommand = GlobalFunctions.CreateCommand();
@@ -568,44 +568,44 @@ namespace Utility
                 // In Oracle a NULL IFSC fails the != test, so rows without an IFSC are left out
                 // along with the label row.
                 oCommand.CommandText = "SELECT * from EODBALANCE_UPLOADNEW where IFSC!='IFSC' ";
-                DataTable table2 = GlobalFunctions.GetDataTable(oCommand);
-                foreach (DataRow row in table2.Rows)
+                DataTable accountRows = GlobalFunctions.GetDataTable(oCommand);
+                foreach (DataRow row in accountRows.Rows)
                 {
-                    ob.Bank_Account_No = row["BANCKACNO"].ToString();
-                    ob.IFSC = row["IFSC"].ToString();
-                    ob.Bank_Account_Type = row["AC_TYPE"].ToString();
-                    ob.Day1 = row["DAY1"].ToString();
+                    account.Bank_Account_No = row["BANCKACNO"].ToString();
+                    account.IFSC = row["IFSC"].ToString();
+                    account.Bank_Account_Type = row["AC_TYPE"].ToString();
+                    account.Day1 = row["DAY1"].ToString();
                     if (rowCount == 0)
                     {
-                        rowsJson = JsonConvert.SerializeObject(ob);
+                        rowsJson = JsonConvert.SerializeObject(account);
                     }
                     else
                     {
-                        rowsJson = rowsJson + "," + JsonConvert.SerializeObject(ob);
+                        rowsJson = rowsJson + "," + JsonConvert.SerializeObject(account);
                     }
                     rowCount++;
                 }
                 // Keys are renamed by text replacement over the whole string, so "Day1" is
                 // replaced wherever it appears, values included. The day key becomes the DAY1 text
                 // of the label row.
-                formatString = rowsJson.Replace("Day1", dd.DayN1).Replace("Bank_Account_Type", "Bank Account Type").Replace("Bank_Account_No", "Bank Account No");
+                formatString = rowsJson.Replace("Day1", day.DayN1).Replace("Bank_Account_Type", "Bank Account Type").Replace("Bank_Account_No", "Bank Account No");
             }
-            cc.BankBalanceData = "[" + formatString + "]";
+            bankData.BankBalanceData = "[" + formatString + "]";
             // BankBalanceData is a string, so JsonConvert quotes it and escapes its inner quotes
             // and backslashes. Undoing those escapes and dropping the quotes around brackets and
             // braces turns it back into a raw array: {"BankBalanceData":"[{\"IFSC\":\"X\"}]"}
             // becomes {"BankBalanceData":[{"IFSC":"X"}]}; escapes inside values stay.
-            bankBalanceJson = JsonConvert.SerializeObject(cc).Replace("\\\"", "\"").Replace(@"\\", @"\").Replace("\"{", "{").Replace("}\"", "}").Replace("\"[", "[").Replace("]\"", "]");
+            bankBalanceJson = JsonConvert.SerializeObject(bankData).Replace("\\\"", "\"").Replace(@"\\", @"\").Replace("\"{", "{").Replace("}\"", "}").Replace("\"[", "[").Replace("]\"", "]");
             string path = "Bank";
             string filePrefix = "";
 
             string fileName = this.txtFilePath.Text;
             FileInfo info = new FileInfo(fileName);
             string shortName = info.Name;
-            string[] strArray2 = shortName.Split(new char[] { '_' });
+            string[] nameParts = shortName.Split(new char[] { '_' });
             // The prefix is the input file name up to the first underscore; with no underscore it
             // is the whole name, extension included.
-            filePrefix = strArray2[0];
+            filePrefix = nameParts[0];
             System.Net.ServicePointManager.Expect100Continue = true;
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
             if (!Directory.Exists(path))
